@@ -1,0 +1,32 @@
+using SelnoFen.Clientes.ORM;
+using SelnoFen.Clientes.ORM.Entities;
+
+namespace SelnoFen.Clientes.Helpers
+{
+    public static class RecarguitasHelpers
+    {
+        /// <summary>
+        /// The first call loads client 1 from the database; later calls use the static cache.
+        /// </summary>
+        public static bool EstaLogeado()
+        {
+            if (Constants.Cliente == null)
+            {
+                var repositorio = new DbRepository();
+                Constants.Cliente = repositorio.GetClienteById(1);
+            }
+            return Constants.Cliente != null;
+        }
+
+        /// <summary>
+        /// Only the stored row is deleted; Constants.Cliente keeps its cached value, so EstaLogeado
+        /// stays true until the process restarts.
+        /// </summary>
+        public static void Deslogearse()
+        {
+            var repositorio = new DbRepository();
+            repositorio.DeleteCliente();
+        }
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelnoFen.Clientes.WebService.ResponseObjects
+{
+    public class ProbarConexionResponse
+    {
+        public int Codigo { get; set; }
+    }
+}
