@@ -71,19 +71,19 @@ namespace SelnoFen.Clientes.Screens
             switch (telefonica)
             {
                 case "claro":
-                    telefonica_logo.SetImageResource(Resource.Drawable.Logo_Claro);
+                    telefonica_logo.SetImageResource(Resource.Drawable.logo_claro);
                     break;
                 case "altice":
-                    telefonica_logo.SetImageResource(Resource.Drawable.Logo_Altice);
+                    telefonica_logo.SetImageResource(Resource.Drawable.logo_altice);
                     break;
                 case "viva":
-                    telefonica_logo.SetImageResource(Resource.Drawable.Logo_Viva);
+                    telefonica_logo.SetImageResource(Resource.Drawable.logo_viva);
                     break;
                 case "digicel":
-                    telefonica_logo.SetImageResource(Resource.Drawable.Logo_Digicel);
+                    telefonica_logo.SetImageResource(Resource.Drawable.logo_digicel);
                     break;
                 case "natcom":
-                    telefonica_logo.SetImageResource(Resource.Drawable.Logo_Natcom);
+                    telefonica_logo.SetImageResource(Resource.Drawable.logo_natcom);
                     break;
             }
         }

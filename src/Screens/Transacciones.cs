@@ -2,7 +2,6 @@ using Android.App;
 using Android.OS;
 using SelnoFen.Clientes.Helpers;
 using SelnoFen.Clientes.WebService;
-using SelnoFen.Clientes.WebService.RequestObjects;
 using SelnoFen.Clientes.WebService.ResponseObjects;
 using System.Linq;
 using System.Threading;
