@@ -19,13 +19,14 @@ namespace SelnoFen.Clientes.Helpers
         }
 
         /// <summary>
-        /// Only the stored row is deleted; Constants.Cliente keeps its cached value, so EstaLogeado
-        /// stays true until the process restarts.
+        /// The stored row is deleted and the cached Constants.Cliente cleared, so EstaLogeado is
+        /// false from then on.
         /// </summary>
         public static void Deslogearse()
         {
             var repositorio = new DbRepository();
             repositorio.DeleteCliente();
+            Constants.Cliente = null;
         }
 
     }
