@@ -33,7 +33,7 @@ namespace Android.Views
         internal ViewGroup Parent;
         internal View Focused;
 
-        public int Id { get; set; }
+        internal int Id;
 
         public ViewStates Visibility { get; set; }
 
@@ -64,10 +64,9 @@ namespace Android.Views
             return true;
         }
 
-        public bool PerformClick()
+        internal void PerformClick()
         {
             Click?.Invoke(this, EventArgs.Empty);
-            return Click != null;
         }
     }
 
