@@ -83,23 +83,28 @@ namespace Device
             var vista = Buscar(raiz, partes.ElementAtOrDefault(1));
             if (vista == null)
                 return "no view " + partes.ElementAtOrDefault(1) + " on this screen";
-            if (Phone.Top.Dialogs.Count > 0)
-                return "a dialog is showing: press one of its buttons";
-            Looper.MainLooper.Post(() => vista.PerformClick(), 0);
-            return null;
+            return Tocando(vista.PerformClick);
         }
 
         static string Escribir(string[] partes)
         {
             if (!(Buscar(Phone.Top?.Content, partes.ElementAtOrDefault(1)) is EditText campo))
                 return "no text field " + partes.ElementAtOrDefault(1) + " on this screen";
-            if (Phone.Top.Dialogs.Count > 0)
-                return "a dialog is showing: press one of its buttons";
-            Looper.MainLooper.Post(() =>
+            return Tocando(() =>
             {
                 campo.RequestFocus();
                 campo.Text = partes.ElementAtOrDefault(2) ?? string.Empty;
-            }, 0);
+            });
+        }
+
+        /// <summary>
+        /// A touch on the activity's views, which a showing dialog keeps from reaching them.
+        /// </summary>
+        static string Tocando(Action toque)
+        {
+            if (Phone.Top.Dialogs.Count > 0)
+                return "a dialog is showing: press one of its buttons";
+            Looper.MainLooper.Post(toque, 0);
             return null;
         }
 
