@@ -32,12 +32,15 @@ namespace SelnoFen.Clientes
             view.FindViewById<TextView>(Resource.Id.txtMonto).Text = item.Monto;
             view.FindViewById<TextView>(Resource.Id.txtHora).Text = item.Fecha;
 
+            // A recycled row keeps its handler and takes the item it shows now from its tag.
             var btnanular = view.FindViewById<Button>(Resource.Id.btnAnular);
-            if (item.Anular)
+            btnanular.Tag = position;
+            btnanular.Visibility = item.Anular ? ViewStates.Visible : ViewStates.Gone;
+            if (convertView == null)
             {
-                btnanular.Visibility = ViewStates.Visible;
                 btnanular.Click += (sender, args) =>
                 {
+                    var item = this[(int)btnanular.Tag];
                     var anularintent = new Intent(context, typeof(AnularRecarga));
                     anularintent.PutExtra("monto", item.Monto);
                     anularintent.PutExtra("telefono", item.Telefono);

@@ -1,4 +1,7 @@
 using System.Diagnostics;
+using Android.App;
+using Android.OS;
+using Android.Widget;
 using Device;
 using Xunit;
 
@@ -110,6 +113,17 @@ namespace SelnoFen.Clientes.Tests
             Assert.Contains("-- Anular: Recarga anulada [Aceptar] (icon iconok)", E("tap home_button_recientes", "tap btnAnular 0", "tap btnAnular"));
             Assert.Contains("\"$1,000.00\"", E("press Aceptar", "tap home_button_balance"));
             Assert.DoesNotContain("btnAnular", E("back", "tap home_button_recientes"));
+
+            // As the list scrolls, the phone binds row 0's view again: to the voided top-up, whose
+            // button hides, then to the new one, whose AnularRecarga a tap opens.
+            E("back");
+            E(Recargar("viva", "8295551234", "200"), "press Aceptar", "tap home_button_recientes");
+            var vista = Phone.Top.FindViewById<ListView>(Resource.Id.transaccionesListView);
+            Looper.MainLooper.Post(() => vista.Adapter.GetView(1, vista.Children[0], vista), 0);
+            Assert.DoesNotContain("btnAnular", E(""));
+            Looper.MainLooper.Post(() => vista.Adapter.GetView(0, vista.Children[0], vista), 0);
+            Assert.Contains("txtTelefono: TextView \"8295551234\"", E("tap btnAnular 0"));
+            Assert.StartsWith("== Home ==", E("back"));
         }
 
         [Fact]

@@ -37,6 +37,8 @@ namespace Android.Views
 
         public ViewStates Visibility { get; set; }
 
+        public object Tag { get; set; }
+
         public event EventHandler Click;
 
         public T FindViewById<T>(int id) where T : View
