@@ -122,7 +122,7 @@ namespace SelnoFen.Clientes.Tests
             Looper.MainLooper.Post(() => vista.Adapter.GetView(1, vista.Children[0], vista), 0);
             Assert.DoesNotContain("btnAnular", E(""));
             Looper.MainLooper.Post(() => vista.Adapter.GetView(0, vista.Children[0], vista), 0);
-            Assert.Contains("txtTelefono: TextView \"8295551234\"", E("tap btnAnular 0"));
+            Assert.Contains("txtTelefono: TextView \"8295551234\"", E("", "tap btnAnular 0"));
             Assert.StartsWith("== Home ==", E("back"));
         }
 
