@@ -72,7 +72,7 @@ namespace SelnoFen.Clientes.ORM
         /// </summary>
         public void DeleteCliente()
         {
-            dbConnection.Delete(GetClienteById(1));
+            dbConnection.Delete<Cliente>(1);
         }
 
     }
