@@ -12,7 +12,7 @@ namespace SelnoFen.Clientes.Helpers
         {
             if (Constants.Cliente == null)
             {
-                var repositorio = new DbRepository();
+                using var repositorio = new DbRepository();
                 Constants.Cliente = repositorio.GetClienteById(1);
             }
             return Constants.Cliente != null;
@@ -24,7 +24,7 @@ namespace SelnoFen.Clientes.Helpers
         /// </summary>
         public static void Deslogearse()
         {
-            var repositorio = new DbRepository();
+            using var repositorio = new DbRepository();
             repositorio.DeleteCliente();
             Constants.Cliente = null;
         }

@@ -6,10 +6,11 @@ using System.Linq;
 
 namespace SelnoFen.Clientes.ORM
 {
-    public class DbRepository
+    public class DbRepository : IDisposable
     {
         /// <summary>
-        /// One connection per repository instance; each helper call opens its own.
+        /// One connection per repository instance; each helper call opens its own and closes it
+        /// when it disposes the repository.
         /// </summary>
         readonly SQLiteConnection dbConnection;
 
@@ -73,6 +74,11 @@ namespace SelnoFen.Clientes.ORM
         public void DeleteCliente()
         {
             dbConnection.Delete<Cliente>(1);
+        }
+
+        public void Dispose()
+        {
+            dbConnection.Dispose();
         }
 
     }

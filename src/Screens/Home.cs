@@ -23,7 +23,7 @@ namespace SelnoFen.Clientes.Screens
             if (!RecarguitasHelpers.EstaLogeado())
                 Finish();
 
-            DbRepository dbReposotory = new DbRepository();
+            using DbRepository dbReposotory = new DbRepository();
             // The signed-in client is always read as row id 1, so the local store is expected to
             // hold a single client in that row.
             Cliente cliente = dbReposotory.GetClienteById(1);

@@ -54,7 +54,7 @@ namespace SelnoFen.Clientes.WebService
                 }
                 if (result.Id > 0)
                 {
-                    var rep = new ORM.DbRepository();
+                    using var rep = new ORM.DbRepository();
                     var cliente = new ORM.Entities.Cliente()
                     {
                         Id = 1,
@@ -81,7 +81,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -115,7 +115,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -152,7 +152,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -188,7 +188,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -223,7 +223,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -259,7 +259,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
@@ -293,7 +293,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var rep = new ORM.DbRepository();
+                using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
                 var client = CreateClient(Constants.ApiUrl ?? "", 30);
