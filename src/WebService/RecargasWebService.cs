@@ -16,7 +16,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("ProbarConexion", Method.Get);
                 var deviceHelper = new SelnoFen.Clientes.Helpers.DeviceHelper(context);
                 request.AddParameter("Imei", deviceHelper.GetDeviceImei(), true);
@@ -41,7 +41,7 @@ namespace SelnoFen.Clientes.WebService
         {
             try
             {
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("ActivarCliente", Method.Get);
                 request.AddParameter("Usuario", usuario, true);
                 request.AddParameter("Clave", clave, true);
@@ -84,7 +84,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("Balance", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
@@ -118,7 +118,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("RecargarMovil", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
@@ -155,7 +155,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("TransaccionesHoy", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
@@ -191,7 +191,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("AnularRecarga", Method.Get);
                 request.AddParameter("Id", id, true);
                 request.AddParameter("Usuario", cliente.Usuario, true);
@@ -226,7 +226,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("DesgloseDeVentas", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
@@ -262,7 +262,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("MisPorcientos", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
@@ -296,7 +296,7 @@ namespace SelnoFen.Clientes.WebService
                 using var rep = new ORM.DbRepository();
                 var cliente = rep.GetClienteById(1);
 
-                var client = CreateClient(Constants.ApiUrl ?? "", 30);
+                using var client = CreateClient(Constants.ApiUrl ?? "", 30);
                 var request = new RestRequest("CambiarClave", Method.Get);
                 request.AddParameter("Usuario", cliente.Usuario, true);
                 request.AddParameter("Clave", cliente.Clave, true);
