@@ -149,7 +149,7 @@ namespace Recargas.Helpers
 			}
 
 			var bytes = new Byte[4];
-			var rngCsp = new RNGCryptoServiceProvider();
+			using var rngCsp = new RNGCryptoServiceProvider();
 			rngCsp.GetBytes(bytes);
 
 			var value = ((Int32)(bytes[0] & 0x7f) << 24) | (Int32)bytes[1] << 16 | (Int32)
