@@ -40,7 +40,7 @@ namespace SelnoFen.Clientes.ORM
 
         public void InsertCliente(Cliente cliente)
         {
-            dbConnection.Insert(cliente);
+            dbConnection.InsertOrReplace(cliente);
         }
 
         public IList<Cliente> GetClientes()

@@ -72,6 +72,7 @@ namespace SelnoFen.Clientes.WebService
             }
             catch (Exception e)
             {
+                Helpers.Logger.LogException(e, "ActivarCliente");
             }
 
             return false;
