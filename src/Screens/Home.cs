@@ -23,10 +23,10 @@ namespace SelnoFen.Clientes.Screens
             if (!RecarguitasHelpers.EstaLogeado())
                 Finish();
 
-            using DbRepository dbReposotory = new DbRepository();
+            using DbRepository dbRepository = new DbRepository();
             // The signed-in client is always read as row id 1, so the local store is expected to
             // hold a single client in that row.
-            Cliente cliente = dbReposotory.GetClienteById(1);
+            Cliente cliente = dbRepository.GetClienteById(1);
             FindViewById<TextView>(Resource.Id.home_textview_clientename).Text = cliente.Nombre.ToUpper();
 
             FindViewById<Button>(Resource.Id.home_button_recargar).Click += delegate
