@@ -32,16 +32,16 @@ namespace SelnoFen.Clientes.Screens
                     Finish();
                 }, 1500);
             }
-            catch (Exception hola)
+            catch (Exception ex)
             {
-                SelnoFen.Clientes.Helpers.Logger.LogException(hola, null);
-                Android.Util.Log.Error("SPLASH", hola.ToString());
+                SelnoFen.Clientes.Helpers.Logger.LogException(ex, null);
+                Android.Util.Log.Error("SPLASH", ex.ToString());
 
                 RunOnUiThread(() =>
                 {
                     new Android.App.AlertDialog.Builder(this)
                         .SetTitle("Error")
-                        .SetMessage(hola.Message)
+                        .SetMessage(ex.Message)
                         .SetCancelable(false)
                         .SetPositiveButton("Cerrar", (s, e) => Finish())
                         .Show();
