@@ -233,8 +233,8 @@ namespace SelnoFen.Clientes.WebService
                 request.AddParameter("Clave", cliente.Clave, true);
 
                 var response = client.Execute(request);
-                var anularRecargaResponse = JsonConvert.DeserializeObject<ResponseObjects.ReporteVentasResponse>(response.Content);
-                if (anularRecargaResponse == null)
+                var reporteVentasResponse = JsonConvert.DeserializeObject<ResponseObjects.ReporteVentasResponse>(response.Content);
+                if (reporteVentasResponse == null)
                 {
                     return new ResponseObjects.ReporteVentasResponse()
                     {
@@ -243,7 +243,7 @@ namespace SelnoFen.Clientes.WebService
                         Resultado = "Error de comunicacion 1"
                     };
                 }
-                return anularRecargaResponse;
+                return reporteVentasResponse;
             }
             catch (Exception e)
             {
