@@ -152,8 +152,7 @@ namespace Recargas.Helpers
 			using var rngCsp = new RNGCryptoServiceProvider();
 			rngCsp.GetBytes(bytes);
 
-			var value = ((Int32)(bytes[0] & 0x7f) << 24) | (Int32)bytes[1] << 16 | (Int32)
-								bytes[2] << 8 | (Int32)bytes[3];
+			var value = ((bytes[0] & 0x7f) << 24) | bytes[1] << 16 | bytes[2] << 8 | bytes[3];
 
 			var rnd = new Random(value);
 
@@ -194,9 +193,9 @@ namespace Recargas.Helpers
 				{
 					if (ava_set_upper_bound != set_index)
 					{
-						var i3 = available_set[ava_set_upper_bound];
+						var s = available_set[ava_set_upper_bound];
 						available_set[ava_set_upper_bound] = available_set[set_index];
-						available_set[set_index] = i3;
+						available_set[set_index] = s;
 					}
 
 					ava_set_upper_bound--;
